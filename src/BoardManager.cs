@@ -34,6 +34,7 @@ public class BoardManager : MonoBehaviour
 
     [HideInInspector]
     public bool isWhiteTurn = true;                     // Specify which teams are going to be white. (Pieces).
+    private bool isTurnChanging;                        // True while changeTurn waits, so no piece can be selected until the turn passes.
 
     public ChessPiece[,] chessPieces { set; get; }      // chessPieces game Object, 2D array to hold every position in Chess Board.
     private const float tileSize = 1f;                 // Update the tile size of the pieces. ("Scaling every Cube")
@@ -113,7 +114,7 @@ public class BoardManager : MonoBehaviour
     {
         if (chessPieces[x, y] == null)
             return;
-        if (chessPieces[x, y].isWhite != isWhiteTurn)   // This is to make sure the player that is having the turn can only play the other wont be disconnected from the other.
+        if (isTurnChanging || chessPieces[x, y].isWhite != isWhiteTurn)   // This is to make sure the player that is having the turn can only play the other wont be disconnected from the other.
             return;
 
         // A piece with no allowed square is never selected, so moveChessPiece always sees a filled
@@ -249,12 +250,14 @@ public class BoardManager : MonoBehaviour
 
     /// <summary>
     /// Delayed one second so the camera, which follows isWhiteTurn every frame, switches only after
-    /// the piece has landed.
+    /// the piece has landed. Until then isTurnChanging keeps either side from selecting a piece.
     /// </summary>
     IEnumerator changeTurn() //Change the player turn once the move has played
     {
+        isTurnChanging = true;
         yield return new WaitForSeconds(1f);
         isWhiteTurn = !isWhiteTurn;
+        isTurnChanging = false;
     }
 
     //moves the pieces which are select outside the board on a graveyard and make it the next position available. 
@@ -338,24 +341,24 @@ public class BoardManager : MonoBehaviour
         spawnChessPiece(1, 3, 0);       //Queen
         spawnChessPiece(2, 0, 0);       //Rook
         spawnChessPiece(2, 7, 0);       //Rook
-        spawnChessPiece(3, 2, 0);       //Knight
-        spawnChessPiece(3, 5, 0);       //Knight
-        spawnChessPiece(4, 1, 0);       //Bishop
-        spawnChessPiece(4, 6, 0);       //Bishop
+        spawnChessPiece(3, 1, 0);       //Knight
+        spawnChessPiece(3, 6, 0);       //Knight
+        spawnChessPiece(4, 2, 0);       //Bishop
+        spawnChessPiece(4, 5, 0);       //Bishop
 
         for (int i = 0; i < 8; i++)     //Pawns
         {
             spawnChessPiece(5, i, 1);
         }
         //Black
-        spawnChessPiece(6, 3, 7);       //KingB
-        spawnChessPiece(7, 4, 7);       //QueenB
+        spawnChessPiece(6, 4, 7);       //KingB
+        spawnChessPiece(7, 3, 7);       //QueenB
         spawnChessPiece(8, 0, 7);       //RookB
         spawnChessPiece(8, 7, 7);       //RookB
-        spawnChessPiece(9, 2, 7);       //KnightB
-        spawnChessPiece(9, 5, 7);       //KnightB
-        spawnChessPiece(10, 1, 7);      //BishopB
-        spawnChessPiece(10, 6, 7);      //BishopB
+        spawnChessPiece(9, 1, 7);       //KnightB
+        spawnChessPiece(9, 6, 7);       //KnightB
+        spawnChessPiece(10, 2, 7);      //BishopB
+        spawnChessPiece(10, 5, 7);      //BishopB
 
         for (int i = 0; i < 8; i++)     //PawnsB
         {

@@ -31,9 +31,9 @@ public class JobTests
     [Fact]
     public void startSpawnsPiecesAndShowsWhitesCamera()
     {
-        Assert.StartsWith("rbnkqnbr\npppppppp\n........\n........\n........\n........\nPPPPPPPP\nRBNQKNBR\n", ChessScene.draw().Replace("\r", ""));
+        Assert.StartsWith("rnbqkbnr\npppppppp\n........\n........\n........\n........\nPPPPPPPP\nRNBQKBNR\n", ChessScene.draw().Replace("\r", ""));
         Assert.Equal(32, board.chessPieces.Cast<ChessPiece>().Count(p => p != null));
-        Assert.IsType<King>(board.chessPieces[3, 7]);
+        Assert.IsType<King>(board.chessPieces[4, 7]);
         Assert.Equal("", board.result.text);
         Assert.False(board.endGameButton.activeSelf);
         Assert.Single(ChessScene.audio.gameMusic, s => s.source.isPlaying);
@@ -60,6 +60,9 @@ public class JobTests
         Input.Click(new Vector3(4.5f, 3.5f, 0f));
         ChessScene.play(0.5f);
         Assert.True(board.isWhiteTurn);
+        Input.Click(new Vector3(3.5f, 1.5f, 0f));
+        ChessScene.play(0.1f);
+        Assert.DoesNotContain("*", ChessScene.draw());
         ChessScene.play(1f);
         Assert.False(board.isWhiteTurn);
         Assert.Same(pawn, board.chessPieces[4, 3]);
@@ -113,8 +116,8 @@ public class JobTests
     [Fact]
     public void takingTheKingEndsTheGame()
     {
-        GameObject graveyardPawn = board.chessPieces[4, 6].gameObject;
-        click("e2 e4 e7 e5 d1 h5 d8 e7 h5 e5 a7 a6 e5 e7");
+        GameObject graveyardPawn = board.chessPieces[5, 6].gameObject;
+        click("e2 e4 e7 e5 d1 h5 a7 a6 h5 f7 a6 a5 f7 e8");
         ChessScene.play(1f);
         Assert.Equal("White Team Wins", board.result.text);
         Assert.True(board.endGameButton.activeSelf);
