@@ -316,7 +316,7 @@ public class BoardManager : MonoBehaviour
     /// </summary>
     private void spawnChessPiece(int index, int x, int y)             // Spawn all the chess pieces in the board by sending the indexes of the pieces.
     {
-        GameObject go = Instantiate(chessPiecePrefab[index], getTileCenter(x, y), Quaternion.identity) as GameObject;           // Instantiate the pieces.
+        GameObject go = Instantiate(chessPiecePrefab[index], getTileCenter(x, y), Quaternion.identity);           // Instantiate the pieces.
         go.transform.SetParent(transform);                            // Spawn a particular chess piece in X and Y coordinates of ChessBoard.
         if (index == 4)
             go.transform.Rotate(-90f, 90f, 0f);
