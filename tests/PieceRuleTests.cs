@@ -5,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// J8: each piece's possibleMove on a few pieces laid out in BoardManager.Instance.chessPieces.
+/// Each piece's possibleMove on a few pieces laid out in BoardManager.Instance.chessPieces.
 /// </summary>
 public class PieceRuleTests
 {

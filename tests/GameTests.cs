@@ -4,13 +4,13 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job, played through the scene that the start builds.
+/// One test for each thing the game does, played through the scene that the start builds.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     private static BoardManager board => BoardManager.Instance;
 
-    public JobTests()
+    public GameTests()
     {
         Engine.Clear();
         PlayerPrefs.DeleteAll();
